@@ -3,7 +3,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using RalbeBex;
-using NIC_Utils;
+using TORTERIO_Utils;
 using QuaviNor;
 using System.Web;
 
