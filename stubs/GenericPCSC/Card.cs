@@ -35,6 +35,7 @@ namespace GenericPCSC
         private RSA key = RSA.Create();
 
         private string pin;
+        private int fullTries;
         private int tries;
         private bool pinVerified;
         private bool serverPukAccepted;
@@ -74,7 +75,7 @@ namespace GenericPCSC
                 values[line.Substring(0, equals).Trim()] = line.Substring(equals + 1).Trim();
             }
             pin = values["PIN"];
-            tries = int.Parse(values["TRIES"]);
+            tries = fullTries = int.Parse(values["TRIES"]);
             key.ImportPkcs8PrivateKey(Value("KEY"), out _);
         }
 
@@ -136,7 +137,7 @@ namespace GenericPCSC
                         if (tries == 0)
                             return Status(0x63, 0xC0);
                         pinVerified = Encoding.Latin1.GetString(data) == pin;
-                        tries = pinVerified ? int.Parse(values["TRIES"]) : tries - 1;
+                        tries = pinVerified ? fullTries : tries - 1;
                         return pinVerified ? Ok(new byte[0]) : Status(0x63, 0xC0 + tries);
                     case "8048":
                     case "8044":
@@ -152,7 +153,7 @@ namespace GenericPCSC
                         if (!serverPukAccepted)
                             return Status(0x69, 0x82);
                         pin = Encoding.Latin1.GetString(data);
-                        tries = int.Parse(values["TRIES"]);
+                        tries = fullTries;
                         return Ok(new byte[0]);
                     case "80BA":
                         return Ok(key.SignData(data, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
