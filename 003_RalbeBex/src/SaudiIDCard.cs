@@ -90,8 +90,7 @@ namespace RalbeBex
 
             logger.DebugFormat("ATR={0}", HexConvertor.AsHex(bATR));
 
-            if ("3BFF9500FFC00A31FE4D8031E06B042005025255555555555596".Equals(HexConvertor.AsHex(bATR), StringComparison.OrdinalIgnoreCase)
-            || "3B6F00008031E06B0420050252555555555555".Equals(HexConvertor.AsHex(bATR), StringComparison.OrdinalIgnoreCase)
+            if ("3B6F00008031E06B0420050252555555555555".Equals(HexConvertor.AsHex(bATR), StringComparison.OrdinalIgnoreCase)
             || "3BFF9500FFC00A31FEAD8031E06B042005025255555555555576".Equals(HexConvertor.AsHex(bATR), StringComparison.OrdinalIgnoreCase))
             {
                 logger.Debug("This is Saudi test card");
@@ -115,6 +114,7 @@ namespace RalbeBex
         {
             logger.Debug("disconnect card");
             cardTerminal.Disconnect(DISCONNECT.Reset);
+            selectedApplication = ApplicationEnum.NONE;
         }
 
 
@@ -483,7 +483,7 @@ namespace RalbeBex
 
             byte[] readNatIdCommand = new byte[5];
             Buffer.BlockCopy(READ_DATASET, 0, readNatIdCommand, 0, READ_DATASET.Length);
-            if ((byte)size < READ_DATASET[4])
+            if (size < READ_DATASET[4])
                 readNatIdCommand[4] =(byte) size;
 
             logger.DebugFormat("Read MOI Dataset 1 ...");

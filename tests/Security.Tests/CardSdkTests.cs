@@ -57,13 +57,19 @@ namespace Security.Tests
         public void ReadsTheCardsData()
         {
             SaudiIDCard card = Readers.UseStandinCard();
-            Assert.Equal(CardType.TEST, card.GetCardType());
+            Assert.Equal(CardType.PROD, card.GetCardType());
             Assert.Equal("1023456789", card.ReadNationalId());
             Assert.Equal(Convert.ToHexString(Readers.Value("GLDA"), 16, 8), card.ReadCSN());
             Assert.Equal(Readers.Value("AUTHCERT"), card.ExportAuthCertificate());
             Assert.Equal(Readers.Value("SIGNCERT"), card.ExportSignCertificate());
             Assert.Equal(Readers.Value("PHOTO")[5..], card.ReadPhoto());
             Assert.Null(card.SelectApplication(SaudiIDCard.ApplicationEnum.MOH));
+
+            // a test card's ATR, and a dataset 1 of 276 bytes
+            Readers.Use(Readers.CardText.Replace("FE4D", "FEAD").Replace("5596", "5576").Replace("06680669", "0668066943EA" + new string('0', 468)));
+            card = SaudiIDCardHelper.GetSingleSaudiIDCard();
+            Assert.Equal(CardType.TEST, card.GetCardType());
+            Assert.Equal("1023456789", card.ReadNationalId());
         }
 
         [Fact]
