@@ -35,9 +35,8 @@ namespace IDCardChromeExt
             // reconnects.
             SaudiIDCardHelper.GetInstance().DisconnectReader();
             saudiIDCard = SaudiIDCardHelper.GetSingleSaudiIDCard();
-            // A failed connect is only kept in the field; Init still returns true.
             Connect_Status = saudiIDCard.Connect();
-            return true;
+            return Connect_Status;
         }
 
         public bool Close()
@@ -96,9 +95,7 @@ namespace IDCardChromeExt
                 return CommonErrors.E_NULL_CHALLENGE;
             }
             string iIDCardCSNFromIDCardDrvr = saudiIDCard.ReadCSN();
-            // The challenge is signed here, but the certificate sent back is the signing one, not
-            // the authentication one.
-            byte[] signResult = saudiIDCard.SignChallenge(pin, challenge);
+            byte[] signResult = saudiIDCard.SignData(challenge, pin);
             byte[] cert = saudiIDCard.ExportSignCertificate();
             DateTime dt = DateTime.Now;
 
