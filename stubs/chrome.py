@@ -6,7 +6,7 @@
 import os, struct, subprocess, sys
 
 root = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
-host = os.path.join(root, "001_orgtorterioiampluginchrome", "bin", "Debug", "net10.0",
+host = os.path.join(root, "org.torterio.iam.plugin.chrome", "bin", "Debug", "net10.0",
                     "org.torterio.iam.plugin.chrome.dll")
 requests = sys.argv[1:] + ['{"command":"close"}']
 framed = b"".join(struct.pack("<I", len(r.encode())) + r.encode() for r in requests)
