@@ -185,17 +185,13 @@ namespace org.torterio.iam.plugin.chrome
                     {
                         // We need this to handle actual exceptions based on the Error codes in GenericException
                         string errorString = "{\"operation\":\"error\",\"errorCode\":\"" + ide.getCode() + "\"}";
-                        // The card error code goes back to the extension, while the message stays
-                        // in this process.
-                        var message = ide.Message;
                         WriteToChromePlugin(errorString);
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         // Any error other than IDCardException is reported as -11, and then the
                         // host ends.
                         string errorString = "{\"operation\":\"error\",\"errorCode\":\"-11\"}";
-                        var message = e.Message;
                         WriteToChromePlugin(errorString);
                         // The two-second pause comes between writing the -11 reply and exiting.
                         Thread.Sleep(2000);
@@ -203,11 +199,10 @@ namespace org.torterio.iam.plugin.chrome
                     }
                 } // Keep the plugin running until you receive a termination message.
             }
-            catch(Exception e)
+            catch(Exception)
             {
                 // A failure while opening the streams or creating the facade ends Main without
                 // writing anything to the extension.
-                var message = e.Message;
             }
         }
     }
