@@ -133,20 +133,20 @@ namespace RalbeBex
                 logger.Debug("Send Command iter: " + iterCounter);
                 //send it to the card
                 apduResponse = cardTerminal.Transmit(cardCommand);
-                if (((int)apduResponse.SW1) == 0x61)
+                if (apduResponse.SW1 == 0x61)
                 {
-                    apduResponse = cardTerminal.Transmit(new APDUCommand(new byte[] { 0x00, 0xc0, 0x00, 0x00, (byte)apduResponse.SW2 }));
+                    apduResponse = cardTerminal.Transmit(new APDUCommand(new byte[] { 0x00, 0xc0, 0x00, 0x00, apduResponse.SW2 }));
                 }
 
                 //returns the card response 
-                if (((int)apduResponse.SW1) == 0x90 && ((int)apduResponse.SW2) == 0x00)
+                if (apduResponse.SW1 == 0x90 && apduResponse.SW2 == 0x00)
                 {
                         return apduResponse.Data;
                 }
             }
             while (iterCounter > 0);
 
-                throw new IDCardException("-" + HexConvertor.AsHex((int)apduResponse.SW1, (int)apduResponse.SW2));
+                throw new IDCardException("-" + HexConvertor.AsHex(apduResponse.SW1, apduResponse.SW2));
         }
 
         /// <summary>
@@ -286,7 +286,6 @@ namespace RalbeBex
 
             MemoryStream stream = new MemoryStream();
 
-            int iter = 0;
             while (currOffset < currSize)
             {
                 command[2] = Utils.Hi(currOffset);
@@ -302,7 +301,6 @@ namespace RalbeBex
 
                 
                 byte[] response = SendCommand(new APDUCommand(command));
-                iter++;
                 if (response == null)
                 {
                     return null;
