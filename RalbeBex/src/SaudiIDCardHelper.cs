@@ -21,8 +21,8 @@ namespace RalbeBex
 
         private CardTerminal cardTerminal = new CardTerminal();
 
-        private CardInsertedEventHandler cieh;
-        private CardRemovedEventHandler creh;
+        private CardInsertedEventHandler cardInsertedHandler;
+        private CardRemovedEventHandler cardRemovedHandler;
 
         private ISaudiCardEventHandler SaudiEventsHandler;
 
@@ -43,10 +43,10 @@ namespace RalbeBex
             {
                 logger.Debug("Starting IDCard Listener ...");
 
-                cieh = new CardInsertedEventHandler(SaudiCardInsertedHandler);
-                creh = new CardRemovedEventHandler(SaudiCardRemovedHandler);
-                cardTerminal.OnCardInserted += cieh;
-                cardTerminal.OnCardRemoved += creh;
+                cardInsertedHandler = new CardInsertedEventHandler(SaudiCardInsertedHandler);
+                cardRemovedHandler = new CardRemovedEventHandler(SaudiCardRemovedHandler);
+                cardTerminal.OnCardInserted += cardInsertedHandler;
+                cardTerminal.OnCardRemoved += cardRemovedHandler;
                 cardTerminal.StartCardEvents(name);
 
                 listenerStarted = true;
@@ -62,13 +62,13 @@ namespace RalbeBex
             if (listenerStarted)
             {
                 logger.Debug("Stopping IDCard Listener ...");
-                if (cieh != null)
+                if (cardInsertedHandler != null)
                 {
-                    cardTerminal.OnCardInserted -= cieh;
+                    cardTerminal.OnCardInserted -= cardInsertedHandler;
                 }
-                if (creh != null)
+                if (cardRemovedHandler != null)
                 {
-                    cardTerminal.OnCardRemoved -= creh;
+                    cardTerminal.OnCardRemoved -= cardRemovedHandler;
                 }
                 cardTerminal.StopCardEvents();
 
